@@ -13,12 +13,11 @@ public class Snake : MonoBehaviour
     public int initialSize = 4;
     public Transform segmentPrefab;
 
-    Vector3 vek = Vector3.zero;
-    Vector3 vek1 = Vector3.zero;
-    Vector3 vek2 = Vector3.zero;
-    Vector3 vek3 = Vector3.zero;
-    Vector3 vek4 = Vector3.zero;
-    int o;
+    Vector3 nextPosition = Vector3.zero;
+    Vector3 oldTailPosition = Vector3.zero;
+    Vector3 tailPosition = Vector3.zero;
+    Vector3 beforeTailPosition = Vector3.zero;
+    int tailIndex;
     Vector2 direction = Vector2.zero;
      List<Transform> segments = new List<Transform>();
     List<int> level = new List<int>();
@@ -81,7 +80,7 @@ public class Snake : MonoBehaviour
     {
         // Tail position is saved before moving, so the tail sprite can be chosen from where it
         // came from.
-        vek2 = segments[segments.Count-1].position;
+        oldTailPosition = segments[segments.Count-1].position;
         if (!gameOver)
         {
             // Each segment takes its predecessor's old position, back to front, so no position is
@@ -94,17 +93,16 @@ public class Snake : MonoBehaviour
             // 1.26 snaps to 1.5, then moving up adds 0.5 to give 2.0.
             transform.position = new Vector3(Mathf.Round(transform.position.x) + direction.x, Mathf.Round(transform.position.y*2) * 0.5f + direction.y*0.5f, 0.0f);
         }
-        // vek is the cell the head will enter next step.
-        vek = new Vector3(direction.x + transform.position.x, direction.y * 0.5f + transform.position.y, 0);
+        // nextPosition is the cell the head will enter next step.
+        nextPosition = new Vector3(direction.x + transform.position.x, direction.y * 0.5f + transform.position.y, 0);
         skret = true;
-        vek1 = transform.position;
         levelTemp = 0;
         // If the head now overlaps body segment i, levelTemp becomes the number of segments from i
         // to the tail. This is how long the crossing marker must travel down the body. Turning is
         // locked while overlapping.
         for (int i = 1; i < segments.Count; i++)
         {
-            if (segments[i].position == vek1)
+            if (segments[i].position == transform.position)
             {
                 levelTemp = segments.Count - i;
                 skret = false;
@@ -116,7 +114,7 @@ public class Snake : MonoBehaviour
         skok = true;
         for (int i = 1; i < segments.Count; i++)
         {
-            if (segments[i].position == vek)
+            if (segments[i].position == nextPosition)
             {
                 skok = false;
                 break;
@@ -291,80 +289,80 @@ public class Snake : MonoBehaviour
                 segments[1].gameObject.GetComponent<SpriteRenderer>().sprite = dp;
             }
         }
-        // The tail sprite is picked from the segment ahead (vek4) and the tail's previous position
-        // (vek2): ogon 0–11, three per approach side.
-        o = segments.Count - 1;
-        vek3 = segments[o].position;
-        vek4 = segments[o-1].position;
-        if (vek4.y > vek3.y)
+        // The tail sprite is picked from the segment ahead (beforeTailPosition) and the tail's
+        // previous position (oldTailPosition): ogon 0–11, three per approach side.
+        tailIndex = segments.Count - 1;
+        tailPosition = segments[tailIndex].position;
+        beforeTailPosition = segments[tailIndex-1].position;
+        if (beforeTailPosition.y > tailPosition.y)
         {
-            if (vek2.x > vek3.x)
+            if (oldTailPosition.x > tailPosition.x)
             {
-                segments[o].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[0];
+                segments[tailIndex].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[0];
                 
             }
-            else if (vek2.x == vek3.x)
+            else if (oldTailPosition.x == tailPosition.x)
             {
-                segments[o].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[1];
+                segments[tailIndex].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[1];
                 
             }
-            else if (vek2.x < vek3.x)
+            else if (oldTailPosition.x < tailPosition.x)
             {
-                segments[o].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[2];
+                segments[tailIndex].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[2];
                 
             }
         }
-        else if (vek4.x > vek3.x)
+        else if (beforeTailPosition.x > tailPosition.x)
         {
-            if (vek2.y < vek3.y)
+            if (oldTailPosition.y < tailPosition.y)
             {
-                segments[o].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[3]; 
+                segments[tailIndex].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[3]; 
                 
             }
-            else if (vek2.y == vek3.y)
+            else if (oldTailPosition.y == tailPosition.y)
             {
-                segments[o].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[4]; 
+                segments[tailIndex].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[4]; 
                 
             }
-            else if (vek2.y > vek3.y)
+            else if (oldTailPosition.y > tailPosition.y)
             {
-                segments[o].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[5];
+                segments[tailIndex].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[5];
                 
             }
         }
-        else if (vek4.y < vek3.y)
+        else if (beforeTailPosition.y < tailPosition.y)
         {
-            if (vek2.x < vek3.x)
+            if (oldTailPosition.x < tailPosition.x)
             {
-                segments[o].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[6]; 
+                segments[tailIndex].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[6]; 
                 
             }
-            else if (vek2.x == vek3.x)
+            else if (oldTailPosition.x == tailPosition.x)
             {
-                segments[o].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[7]; 
+                segments[tailIndex].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[7]; 
                 
             }
-            else if (vek2.x > vek3.x)
+            else if (oldTailPosition.x > tailPosition.x)
             {
-                segments[o].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[8]; 
+                segments[tailIndex].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[8]; 
                 
             }
         }
-        else if (vek4.x < vek3.x)
+        else if (beforeTailPosition.x < tailPosition.x)
         {
-            if (vek2.y > vek3.y)
+            if (oldTailPosition.y > tailPosition.y)
             {
-                segments[o].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[9]; 
+                segments[tailIndex].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[9]; 
                 
             }
-            else if (vek2.y == vek3.y)
+            else if (oldTailPosition.y == tailPosition.y)
             {
-                segments[o].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[10];
+                segments[tailIndex].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[10];
                 
             }
-            else if (vek2.y < vek3.y)
+            else if (oldTailPosition.y < tailPosition.y)
             {
-                segments[o].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[11]; 
+                segments[tailIndex].gameObject.GetComponent<SpriteRenderer>().sprite = ogon[11]; 
                 
             }
         }
